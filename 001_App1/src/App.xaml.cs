@@ -72,7 +72,7 @@ We no longer advertise in the app or intend to make any money from the use of th
             // library in the second. If a cast fails, favePage is null and the subscription below
             // throws.
             FavesPage favePage = (MainPage as AppShell).Items[0].Items[0].CurrentItem.Content as FavesPage;
-            LibraryView libraryView = (MainPage as AppShell).Items[0].Items[1].CurrentItem.Content as LibraryView;
+            libraryPage libraryView = (MainPage as AppShell).Items[0].Items[1].CurrentItem.Content as libraryPage;
 
             // Subscriptions are made here, before OnStart starts loading, so events raised during
             // loading reach their handlers.
@@ -181,6 +181,7 @@ We no longer advertise in the app or intend to make any money from the use of th
             ComicCollection.FavouritesComicsList = ComicCollection.LibraryComicsList.Where(c => c.IsFavourite == true).ToList();
 
             FavouriteComicsViewModel.Comics = new ObservableCollection<GenericComic>(ComicCollection.FavouritesComicsList);
+            LibraryComicsViewModel.SearchAndSortComics();
 
             AboutViewModel = new AboutViewModel();
 

@@ -181,6 +181,7 @@ namespace App1.ViewModels
                 {
                     await ShowLoadingScreen();
                     await Comic.GotoEpisode(objEpisode);
+                    OnPropertyChanged(nameof(Comic));
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using WebcomiXLibrary;
 using WebcomiXLibrary.Models;
 using Xamarin.Forms;
@@ -12,6 +13,8 @@ namespace App1.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class libraryPage : ContentPage
     {
+        // Makes this assembly reference the toolkit's, where XamlC looks up its xmlns.
+        static readonly Type StoppedTypingBehavior = typeof(Xamarin.CommunityToolkit.Behaviors.UserStoppedTypingBehavior);
 
         public libraryPage()
         {
@@ -65,29 +68,34 @@ namespace App1.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-
+            App.LibraryComicsViewModel.ShowHelpMessage(nameof(libraryPage));
         }
 
         // Navigate to select comic page
         async void OnItemSelected(object sender, ItemTappedEventArgs args)
         {
-            var comic = args.Item as GenericComic;
+            await OpenComicAsync(Navigation, args.Item as GenericComic);
 
+                // disable that annoying blue highlight of selected cell
+                ItemsListView.SelectedItem = null;
+
+        }
+
+        // The favourites page opens its comics the same way.
+        public static async Task OpenComicAsync(INavigation navigation, GenericComic comic)
+        {
             if (comic == null) return;
 
             // A comic only opens when its latest episode can be worked out; a null result shows an
             // alert instead of navigating.
             var latest_episode = await comic.CalculateLatestEpisodeAsync();
             if ( latest_episode != null )
-                    await Navigation.PushAsync(new ViewComicPage(new ViewComicViewModel(comic)));
+                    await navigation.PushAsync(new ViewComicPage(new ViewComicViewModel(comic)));
             else 
             {                
                 await UserDialogs.Instance.AlertAsync("Something went wrong.  Try again tomorrow.", "WebcomiX", "OK"); 
                
             }
-                // disable that annoying blue highlight of selected cell
-                ItemsListView.SelectedItem = null;
-
         }
 
         // If user clears search box, update again
