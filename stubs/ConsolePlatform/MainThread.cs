@@ -2,6 +2,7 @@
 // SynchronizationContext and the timers that run on it.
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics.Tracing;
 using System.Linq;
 using System.Threading;
 
@@ -17,7 +18,7 @@ namespace ConsolePlatform
         readonly ConcurrentQueue<Action> queue = new ConcurrentQueue<Action>();
         readonly AutoResetEvent signal = new AutoResetEvent(false);
         readonly ConcurrentDictionary<Timer, DateTime> timers = new ConcurrentDictionary<Timer, DateTime>();
-        int busy;
+        readonly HttpRequests httpRequests = new HttpRequests();
 
         public Thread Thread { get; } = Thread.CurrentThread;
 
@@ -58,20 +59,10 @@ namespace ConsolePlatform
         }
 
         /// <summary>
-        /// Work off this thread that the app waits for, such as a page being fetched.
+        /// Runs the queue until it and the app's HTTP requests have been quiet for a moment and no
+        /// timer is about to fire; beforeIdle returns true when it has started more.
         /// </summary>
-        public void BeginWork() => Interlocked.Increment(ref busy);
-
-        public void EndWork(Action then)
-        {
-            Invoke(() => { Interlocked.Decrement(ref busy); then(); });
-        }
-
-        /// <summary>
-        /// Runs the queue until it has been empty for a moment, no timer is about to fire and no
-        /// outside work is pending; beforeIdle may queue more.
-        /// </summary>
-        public void RunUntilIdle(Action beforeIdle)
+        public void RunUntilIdle(Func<bool> beforeIdle)
         {
             DateTime quietSince = DateTime.Now;
             while (true)
@@ -82,11 +73,12 @@ namespace ConsolePlatform
                     quietSince = DateTime.Now;
                     continue;
                 }
-                if (DateTime.Now - quietSince > Quiet && busy == 0 && !timers.Values.Any(due => due - DateTime.Now < SoonDue))
+                var lastActivity = quietSince > httpRequests.LastActivity ? quietSince : httpRequests.LastActivity;
+                if (DateTime.Now - lastActivity > Quiet && httpRequests.InFlight == 0 && !timers.Values.Any(due => due - DateTime.Now < SoonDue))
                 {
-                    beforeIdle();
-                    if (queue.IsEmpty && busy == 0)
+                    if (!beforeIdle())
                         return;
+                    quietSince = DateTime.Now;
                 }
                 signal.WaitOne(50);
             }
@@ -102,6 +94,37 @@ namespace ConsolePlatform
                 else
                     signal.WaitOne(50);
             }
+        }
+    }
+
+    /// <summary>
+    /// Counts the HTTP requests under way in this process, from the events of .NET's HTTP stack,
+    /// which the app's web requests and the web view both go through.
+    /// </summary>
+    class HttpRequests : EventListener
+    {
+        int inFlight;
+
+        public int InFlight => inFlight;
+
+        // When a request last started or ended.
+        public DateTime LastActivity { get; private set; }
+
+        protected override void OnEventSourceCreated(EventSource eventSource)
+        {
+            if (eventSource.Name == "System.Net.Http")
+                EnableEvents(eventSource, EventLevel.Informational);
+        }
+
+        protected override void OnEventWritten(EventWrittenEventArgs eventData)
+        {
+            if (eventData.EventName == "RequestStart")
+                Interlocked.Increment(ref inFlight);
+            else if (eventData.EventName == "RequestStop")
+                Interlocked.Decrement(ref inFlight);
+            else
+                return;
+            LastActivity = DateTime.Now;
         }
     }
 }

@@ -173,8 +173,9 @@ namespace ConsolePlatform
         /// Source changes: the page is fetched over HTTP, Navigated is raised for its address, and
         /// EvaluateJavaScriptAsync answers with the fetched HTML.
         /// </summary>
-        static void HookWebViews()
+        static bool HookWebViews()
         {
+            bool loading = false;
             foreach (var webView in Descendants(CurrentPage(Application.Current)).OfType<WebView>())
             {
                 if (webPages.ContainsKey(webView))
@@ -186,23 +187,24 @@ namespace ConsolePlatform
                     if (e.PropertyName == WebView.SourceProperty.PropertyName)
                         Load(webView);
                 };
-                Load(webView);
+                loading |= Load(webView);
             }
+            return loading;
         }
 
-        static void Load(WebView webView)
+        static bool Load(WebView webView)
         {
             var source = webView.Source as UrlWebViewSource;
             if (source?.Url == null)
-                return;
+                return false;
             string url = source.Url;
-            mainThread.BeginWork();
-            http.GetStringAsync(url).ContinueWith(fetch => mainThread.EndWork(() =>
+            http.GetStringAsync(url).ContinueWith(fetch => mainThread.Invoke(() =>
             {
                 webPages[webView] = fetch.IsCompletedSuccessfully ? fetch.Result : null;
                 var result = fetch.IsCompletedSuccessfully ? WebNavigationResult.Success : WebNavigationResult.Failure;
                 ((IWebViewController)webView).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, result));
             }));
+            return true;
         }
 
         #endregion

@@ -48,7 +48,9 @@ namespace App1.Tests
         /// <summary>
         /// Starts the app, types the commands and returns all it printed once it has quit.
         /// </summary>
-        public string Run(params string[] commands)
+        public string Run(params string[] commands) => Run((System.Collections.Generic.IEnumerable<string>)commands);
+
+        public string Run(System.Collections.Generic.IEnumerable<string> commands)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "App1.Console.dll"))
             {
