@@ -24,18 +24,6 @@ namespace ConsolePlatform
 
         public override void Post(SendOrPostCallback d, object state) => Invoke(() => d(state));
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == Thread)
-                d(state);
-            else
-                using (var done = new ManualResetEventSlim())
-                {
-                    Invoke(() => { try { d(state); } finally { done.Set(); } });
-                    done.Wait();
-                }
-        }
-
         public void Invoke(Action action)
         {
             queue.Enqueue(action);
