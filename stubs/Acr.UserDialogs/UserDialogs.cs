@@ -41,20 +41,11 @@ namespace Acr.UserDialogs
 
         public string Message { get; }
         public ToastPosition Position { get; set; }
-        public TimeSpan Duration { get; private set; }
-        public Color BackgroundColor { get; private set; }
 
-        public ToastConfig SetDuration(int millis)
-        {
-            Duration = TimeSpan.FromMilliseconds(millis);
-            return this;
-        }
+        // A toast on the text screen is a line: it has no duration or colour.
+        public ToastConfig SetDuration(int millis) => this;
 
-        public ToastConfig SetBackgroundColor(Color color)
-        {
-            BackgroundColor = color;
-            return this;
-        }
+        public ToastConfig SetBackgroundColor(Color color) => this;
     }
 
     public class UserDialogs
