@@ -72,7 +72,10 @@ namespace ComicSites
                 if (file == null)
                     Respond(stream, "404 Not Found", null, null);
                 else
-                    Respond(stream, "200 OK", ContentType(file), File.ReadAllBytes(file));
+                {
+                    byte[] body = File.ReadAllBytes(file);
+                    Respond(stream, "200 OK", ContentType(body), body);
+                }
             }
         }
 
@@ -88,9 +91,9 @@ namespace ComicSites
             return file.StartsWith(folder + Path.DirectorySeparatorChar) && File.Exists(file) ? file : null;
         }
 
-        static string ContentType(string file)
+        static string ContentType(byte[] body)
         {
-            string text = File.ReadAllText(file).TrimStart();
+            string text = Encoding.UTF8.GetString(body).TrimStart();
             return text.StartsWith("<?xml") || text.StartsWith("<rss") || text.StartsWith("<feed") ? "application/xml" : "text/html";
         }
 

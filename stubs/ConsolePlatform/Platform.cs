@@ -238,6 +238,10 @@ namespace ConsolePlatform
 
         static string Disabled(VisualElement element) => element.IsEnabled ? "" : " (disabled)";
 
+        // A button by its text, an image button by its image name.
+        static string ButtonText(View button) =>
+            $"{Number(button)} [{(button as Button)?.Text ?? ImageName(((ImageButton)button).Source)}]{Disabled(button)}";
+
         static string ImageName(ImageSource source) => (source as FileImageSource)?.File ?? "image";
 
         static string Hex(Color colour) => colour.IsDefault ? "default" : $"#{(int)(colour.R * 255):X2}{(int)(colour.G * 255):X2}{(int)(colour.B * 255):X2}";
@@ -282,11 +286,9 @@ namespace ConsolePlatform
                     case Label label:
                         screen.AppendLine(LabelText(label));
                         break;
-                    case Button button:
-                        screen.AppendLine($"{Number(button)} [{button.Text}]{Disabled(button)}");
-                        break;
-                    case ImageButton imageButton:
-                        screen.AppendLine($"{Number(imageButton)} [{ImageName(imageButton.Source)}]{Disabled(imageButton)}");
+                    case Button _:
+                    case ImageButton _:
+                        screen.AppendLine(ButtonText((View)element));
                         break;
                     case InputView input when input is SearchBar || input is Entry:
                         string placeholder = (input as SearchBar)?.Placeholder ?? (input as Entry)?.Placeholder;
@@ -315,20 +317,20 @@ namespace ConsolePlatform
                 for (int g = 0; g < items.Count; g++)
                 {
                     var group = items.GetGroup(g);
-                    screen.AppendLine($"-- {CellText(group.HeaderContent, false)} --");
+                    screen.AppendLine($"-- {CellText(group.HeaderContent)} --");
                     foreach (var cell in group)
-                        screen.AppendLine($"{Number(cell)} {CellText(cell, true)}");
+                        screen.AppendLine($"{Number(cell)} {CellText(cell)}");
                 }
             }
             else
             {
                 foreach (var cell in items)
-                    screen.AppendLine($"{Number(cell)} {CellText(cell, true)}");
+                    screen.AppendLine($"{Number(cell)} {CellText(cell)}");
             }
         }
 
         // A row: the texts of its labels, then its buttons, each button numbered.
-        static string CellText(Cell cell, bool numberButtons)
+        static string CellText(Cell cell)
         {
             var parts = new List<string>();
             var buttons = new List<string>();
@@ -336,13 +338,9 @@ namespace ConsolePlatform
             {
                 if (element is Label label && !string.IsNullOrEmpty(label.Text))
                     parts.Add(LabelText(label));
-                else if (element is ImageButton imageButton && numberButtons)
-                    buttons.Add($"{Number(imageButton)} [{ImageName(imageButton.Source)}]{Disabled(imageButton)}");
-                else if (element is Button button && numberButtons)
-                    buttons.Add($"{Number(button)} [{button.Text}]{Disabled(button)}");
+                else if (element is Button || element is ImageButton)
+                    buttons.Add(ButtonText((View)element));
             }
-            if (cell is TextCell textCell)
-                parts.Add(textCell.Text);
             return string.Join(" | ", parts) + (buttons.Count > 0 ? "   " + string.Join(" ", buttons) : "");
         }
 
