@@ -1126,7 +1126,7 @@ namespace WebcomiXLibrary.Models
                     TextValid = "",
                     Genre = "Mature",
                     AltTextToken = "fb-share-button",
-                    YearStarted = 20108,
+                    YearStarted = 2010,
                     IsDead = false,
                     NavElementType = "A",
                     NextToken = "next.png",

@@ -295,8 +295,7 @@ namespace WebcomiXLibrary.Models
 
         /// <summary>
         /// All four navigation flags swallow failures, such as a null value or a missing
-        /// Before/After override, and report false after raising TrackError. TrackError is invoked
-        /// without a null check, so with no handler the catch itself throws.
+        /// Before/After override, and report false after raising TrackError.
         /// </summary>
         public virtual bool CanGoNext
         {
@@ -314,7 +313,7 @@ namespace WebcomiXLibrary.Models
                 }
                 catch (Exception ex)
                 {
-                    TrackError(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoNext" }, { "What", $"{Id}" }, { "LatestValue", $"{LatestValue}" } } });
+                    TrackError?.Invoke(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoNext" }, { "What", $"{Id}" }, { "LatestValue", $"{LatestValue}" } } });
                 }
                 return result;
             }
@@ -331,7 +330,7 @@ namespace WebcomiXLibrary.Models
                 }
                 catch (Exception ex)
                 {
-                    TrackError(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoPrevious" }, { "What", $"{Id}" }, { "FirstValue", $"{FirstValue}" } } });
+                    TrackError?.Invoke(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoPrevious" }, { "What", $"{Id}" }, { "FirstValue", $"{FirstValue}" } } });
                 }
                 return result;
             }
@@ -351,7 +350,7 @@ namespace WebcomiXLibrary.Models
                 }
                 catch (Exception ex)
                 {
-                    TrackError(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoLatest" }, { "What", $"{Id}" }, { "LatestValue", $"{LatestValue}" } } });
+                    TrackError?.Invoke(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoLatest" }, { "What", $"{Id}" }, { "LatestValue", $"{LatestValue}" } } });
                 }
                 return result;
             }
@@ -369,7 +368,7 @@ namespace WebcomiXLibrary.Models
                 }
                 catch (Exception ex)
                 {
-                    TrackError(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoFirst" }, { "What", $"{Id}" }, { "FirstValue", $"{FirstValue}" } } });
+                    TrackError?.Invoke(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "CanGoFirst" }, { "What", $"{Id}" }, { "FirstValue", $"{FirstValue}" } } });
                 }
                 return result;
             }
@@ -535,7 +534,7 @@ namespace WebcomiXLibrary.Models
             }
             catch (Exception ex)
             {
-                TrackError(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "GetAltText" }, { "Comic", $"{Id}" } } });
+                TrackError?.Invoke(this, new TrackErrorEventArgs { Exception = ex, Context = new Dictionary<string, string>() { { "Where", "GetAltText" }, { "Comic", $"{Id}" } } });
             }
             // Any remaining entities are decoded here, after &quot; was replaced by hand.
             return HttpUtility.HtmlDecode(altText);
@@ -594,6 +593,8 @@ namespace WebcomiXLibrary.Models
         public async Task GotoNext()
         {
             int noTries = 0;
+            object startValue = CurrentValue;
+            Uri startUri = CurrentUri;
             if (!BusyNavigating)
             {
                 try
@@ -618,8 +619,7 @@ namespace WebcomiXLibrary.Models
                     }
                     while (!goodData);
                     // On success the position is saved and the UI notified through
-                    // OnComicFoundAnEpisode. On failure CurrentValue stays at the last value
-                    // tried, not the starting one.
+                    // OnComicFoundAnEpisode. On failure the comic goes back to the starting one.
                     await SetCurrentEpisodeUri();
                     OnComicFoundAnEpisode(EventArgs.Empty);
                 }
@@ -628,6 +628,8 @@ namespace WebcomiXLibrary.Models
                     TrackErrorEventArgs args = new TrackErrorEventArgs { Exception = e };
                     args.Context = new Dictionary<string, string>() { { "Where", "GotoNext" }, { "Comic", $"{Id}" }, { "CurrentValue", $"{CurrentValue}" } };
                     TrackError?.Invoke(this, args);
+                    CurrentValue = startValue;
+                    CurrentUri = startUri;
                 }
                 finally
                 {
@@ -642,6 +644,8 @@ namespace WebcomiXLibrary.Models
         public async Task GotoPrevious()
         {
             int noTries = 0;
+            object startValue = CurrentValue;
+            Uri startUri = CurrentUri;
             if (!BusyNavigating)
             {
                 try
@@ -672,6 +676,8 @@ namespace WebcomiXLibrary.Models
                     TrackErrorEventArgs args = new TrackErrorEventArgs { Exception = e };
                     args.Context = new Dictionary<string, string>() { { "Where", "GotoPrevious" }, { "Comic", $"{Id}" }, { "CurrentValue", $"{CurrentValue}" } };
                     TrackError?.Invoke(this, args);
+                    CurrentValue = startValue;
+                    CurrentUri = startUri;
                 }
                 finally
                 {

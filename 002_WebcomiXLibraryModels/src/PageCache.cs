@@ -30,8 +30,8 @@ namespace WebcomiXLibrary.Models
 
                     if (p.Stream != null)
                     {
-                        System.IO.StreamReader r=new System.IO.StreamReader(p.Stream);
-                        html = await r.ReadToEndAsync();
+                        using (System.IO.StreamReader r=new System.IO.StreamReader(p.Stream))
+                            html = await r.ReadToEndAsync();
                         html = UnescapeString(html);
                         // Stored after unescaping, so cached text and stored text follow the same
                         // rule.

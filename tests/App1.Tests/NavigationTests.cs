@@ -49,7 +49,7 @@ namespace App1.Tests
         }
 
         [Fact]
-        public async Task Next_gives_up_after_fifteen_missing_pages()
+        public async Task Next_gives_up_after_fifteen_missing_pages_and_goes_back_to_where_it_was()
         {
             var errors = new List<string>();
             var comic = await AtLatest(new Dictionary<string, string>(), errors);
@@ -57,7 +57,8 @@ namespace App1.Tests
             await comic.GotoNext();
 
             Assert.Contains(errors, e => e.Contains("TooManyTries"));
-            Assert.Equal(18, comic.CurrentValue);
+            Assert.Equal(3, comic.CurrentValue);
+            Assert.Equal("http://comic.test/page/3", comic.CurrentUri.AbsoluteUri);
             Assert.False(comic.BusyNavigating);
         }
     }
@@ -105,6 +106,14 @@ namespace App1.Tests
 
             Assert.Contains(errors, e => e.Contains("No classes found in HTML for token \"cc-prev\""));
             Assert.Equal("comic/ii", comic.CurrentValue);
+        }
+
+        [Fact]
+        public void A_flag_that_fails_with_no_error_handler_reads_false()
+        {
+            var comic = new UrlComic { LatestValue = "comic/ii" };
+
+            Assert.False(comic.CanGoNext);
         }
     }
 
