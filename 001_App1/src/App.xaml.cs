@@ -98,7 +98,7 @@ We no longer advertise in the app or intend to make any money from the use of th
             {
                 await ComicCollection.LoadComicData();
 
-                OnCollectionLoadFinishedAsync();
+                Device.BeginInvokeOnMainThread(OnCollectionLoadFinishedAsync);
             }
         }
 
@@ -112,32 +112,34 @@ We no longer advertise in the app or intend to make any money from the use of th
             httpRequest.Method = "HEAD";
 
             // execute the request
-            HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
-
-            // The cached copy is replaced only when the server's Last-Modified is later than the
-            // time stored from the previous download.
-            if (httpResponse.LastModified > lastTimeCheck)
+            using (HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse())
             {
-                //  need to replace the cached config file
-                String location = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ComicConfig.txt");
-
-                if (File.Exists(location))
-                    File.Delete(location);
-
-                using (StreamReader sr = new StreamReader(returnStream))
+                // The cached copy is replaced only when the server's Last-Modified is later than
+                // the time stored from the previous download.
+                if (httpResponse.LastModified > lastTimeCheck)
                 {
-                    String temp = sr.ReadToEnd();
+                    //  need to replace the cached config file
+                    returnStream = WebRequest.Create(ComicConfigUrl).GetResponse().GetResponseStream();
+                    String location = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ComicConfig.txt");
 
-                    File.WriteAllText(location, temp);
+                    if (File.Exists(location))
+                        File.Delete(location);
+
+                    using (StreamReader sr = new StreamReader(returnStream))
+                    {
+                        String temp = sr.ReadToEnd();
+
+                        File.WriteAllText(location, temp);
+                    }
+
+                    File.SetCreationTime(location, httpResponse.LastModified);
+
+                    Preferences.Set(ConfigLastModifiedKey, httpResponse.LastModified);
+
+                    return File.OpenRead(location);
                 }
-
-                File.SetCreationTime(location, httpResponse.LastModified);
-
-                Preferences.Set(ConfigLastModifiedKey, httpResponse.LastModified);
-
-                return File.OpenRead(location);
+                else return returnStream;
             }
-            else return returnStream;
         }
 
         /// <summary>

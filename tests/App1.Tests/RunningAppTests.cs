@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Text;
 using System.Threading;
+using Xamarin.Forms;
 using Xunit;
 using Preferences = Xamarin.Essentials.Preferences;
 
@@ -18,6 +19,11 @@ namespace App1.Tests
         readonly BlockingCollection<string> commands = new BlockingCollection<string>();
         readonly ScreenWriter screen = new ScreenWriter();
 
+        /// <summary>
+        /// Whether the favourites list was first filled on the main thread, as bindings need.
+        /// </summary>
+        public bool? FavouritesFilledOnMainThread;
+
         public RunningApp()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", head.ConfigFolder);
@@ -31,9 +37,12 @@ namespace App1.Tests
             new Thread(() =>
             {
                 ConsolePlatform.Platform.Init();
+                App.FavouriteComicsViewModel.PropertyChanged += (s, e) => FavouritesFilledOnMainThread ??= !Device.IsInvokeRequired;
                 ConsolePlatform.Platform.Run(new App());
             }) { IsBackground = true }.Start();
             screen.WaitForScreen(0);
+            while (!App.IsFinishedLoading)
+                Do("wait 1");
         }
 
         /// <summary>
@@ -105,6 +114,12 @@ namespace App1.Tests
         public RunningAppTests(RunningApp app)
         {
             this.app = app;
+        }
+
+        [Fact]
+        public void Loading_fills_the_favourites_list_on_the_main_thread()
+        {
+            Assert.True(app.FavouritesFilledOnMainThread);
         }
 
         [Fact]

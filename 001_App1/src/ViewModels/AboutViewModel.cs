@@ -119,7 +119,7 @@ namespace App1.ViewModels
                 Context = new Dictionary<string, string> {
 
                         {
-                            "Where","OpenFacebookAsync"
+                            "Where","ShareAppAsync"
                         } }
             });
 
