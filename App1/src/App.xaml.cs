@@ -152,7 +152,7 @@ We no longer advertise in the app or intend to make any money from the use of th
             foreach (var c in ComicCollection.LibraryComicsList)
             {
                 // attach events
-                c.SavepPeference += OnSavePreference;
+                c.SavePreference += OnSavePreference;
                 c.GetFileStream += OnGetFileStream;
                 c.TrackEvent += OnTrackEvent;
                 c.TrackError += OnTrackError;

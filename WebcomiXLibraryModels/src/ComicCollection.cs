@@ -2259,7 +2259,7 @@ namespace WebcomiXLibrary.Models
             // List.Sort is not stable. Entries with equal names may swap places from one rebuild
             // to the next. The comparison follows the current culture, so the order can differ
             // between device languages.
-            tempList.Sort((emp1, emp2) => string.Compare(emp1.Name, emp2.Name, StringComparison.CurrentCulture));
+            tempList.Sort((comic1, comic2) => string.Compare(comic1.Name, comic2.Name, StringComparison.CurrentCulture));
             LibraryComicsList = tempList;
         }
 

@@ -50,7 +50,7 @@ namespace WebcomiXLibrary.Models
         public event EventHandler<TrackErrorEventArgs> TrackError;
         public event EventHandler ComicFoundAnEpisode;
         public event PropertyChangedEventHandler PropertyChanged;
-        public event EventHandler<SavePreferenceEventArgs> SavepPeference;
+        public event EventHandler<SavePreferenceEventArgs> SavePreference;
 
         /// <summary>
         /// Both the feed and every page are fetched through this event. With no handler, the feed
@@ -820,7 +820,7 @@ namespace WebcomiXLibrary.Models
                 Data = CurrentValue,
                 Key = PreferenceName(),
             };
-            SavepPeference?.Invoke(this, p);
+            SavePreference?.Invoke(this, p);
         }
 
         protected void OnGetFileStream(GetFileStreamEventArgs p)

@@ -1,7 +1,7 @@
 namespace WebcomiXLibrary.Models
 {
     /// <summary>
-    /// Sorting keys for comic lists; New presumably orders by unread status.
+    /// Sorting keys for comic lists; New puts newly added comics apart from the others.
     /// </summary>
     public enum SortOrder
     {

@@ -35,23 +35,22 @@ namespace WebcomiXLibrary.Models
             //refresh all 
             if (ComicCollection.FavouritesComicsList.Count > 0)
             {
-                List<Task<bool>> lc = new List<Task<bool>>();
-                foreach (GenericComic x in ComicCollection.FavouritesComicsList)
+                List<Task<bool>> refreshes = new List<Task<bool>>();
+                foreach (GenericComic comic in ComicCollection.FavouritesComicsList)
                 {
                     // Only comics flagged as due are started, so the pass can finish without
                     // touching any comic.
-                    if (x.NeedsRefresh)
+                    if (comic.NeedsRefresh)
                     {
                         //refresh
-                        var t =  ProcessAComic(this,x);
-                        lc.Add(t);
+                        refreshes.Add(ProcessAComic(this,comic));
 
                     }
                 }
 
                 // All due comics are checked concurrently; ProcessAComic catches its own
                 // exceptions, so this wait does not fault on a failed comic.
-                await Task.WhenAll(lc);
+                await Task.WhenAll(refreshes);
                 
                 // Raised only when the favourites list is non-empty, so an empty list never
                 // signals completion.
@@ -117,9 +116,9 @@ namespace WebcomiXLibrary.Models
         {
             if (ComicCollection.FavouritesComicsList.Count > 0)
             {
-                foreach (GenericComic x in ComicCollection.FavouritesComicsList)
+                foreach (GenericComic comic in ComicCollection.FavouritesComicsList)
                 {
-                    x.LastUpdated = DateTime.MinValue;
+                    comic.LastUpdated = DateTime.MinValue;
                 }
             }
         }

@@ -39,7 +39,7 @@ namespace WebcomiXLibrary.Models
 
         public override string PreferenceName()
         {
-            return $"URL-{Id}"; ;
+            return $"URL-{Id}";
         }
         public override bool Before(object x)
         {

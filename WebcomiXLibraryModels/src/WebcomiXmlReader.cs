@@ -115,8 +115,7 @@ namespace WebcomiXLibrary.Models
                                 && Uri.IsWellFormedUriString(s,UriKind.Absolute)
                                )
                             {
-                                Uri uri = new Uri(s);
-                                Items.Add(uri);
+                                Items.Add(new Uri(s));
                             }
                         }
                     }
