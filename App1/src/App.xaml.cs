@@ -94,7 +94,7 @@ We no longer advertise in the app or intend to make any money from the use of th
             // do the work in here, which will probably take some time
             var assm = typeof(App).GetTypeInfo().Assembly;
 
-            using (StreamReader sr = new StreamReader(assm.GetManifestResourceStream($"{ComicConfigFile}")))
+            using (StreamReader sr = new StreamReader(assm.GetManifestResourceStream(ComicConfigFile)))
             {
                 await ComicCollection.LoadComicData();
 
@@ -127,9 +127,7 @@ We no longer advertise in the app or intend to make any money from the use of th
 
                     using (StreamReader sr = new StreamReader(returnStream))
                     {
-                        String temp = sr.ReadToEnd();
-
-                        File.WriteAllText(location, temp);
+                        File.WriteAllText(location, sr.ReadToEnd());
                     }
 
                     File.SetCreationTime(location, httpResponse.LastModified);
@@ -160,14 +158,14 @@ We no longer advertise in the app or intend to make any money from the use of th
 
             // The stored value is a comma-separated id list, e.g. "3,17,42". int.Parse throws on
             // any non-numeric entry, and ids no longer in the library are skipped.
-            var st = Preferences.Get(FavesKey, null); 
-            if (!string.IsNullOrWhiteSpace(st))
+            var savedFavourites = Preferences.Get(FavesKey, null); 
+            if (!string.IsNullOrWhiteSpace(savedFavourites))
             {
-                foreach (string ch in st.Split(FavesSeparator))
+                foreach (string idText in savedFavourites.Split(FavesSeparator))
                 {
-                    var i = int.Parse(ch);
+                    var id = int.Parse(idText);
 
-                    GenericComic comic = ComicCollection.GetComicById(i);
+                    GenericComic comic = ComicCollection.GetComicById(id);
                     if (comic != null)
                     {
                         comic.IsFavourite = true;
@@ -219,10 +217,10 @@ We no longer advertise in the app or intend to make any money from the use of th
             if (ComicCollection.FavouritesComicsList.Count > 0)
             {
                 // should only save favourites not the entire list
-                List<int> test = ComicCollection.FavouritesComicsList.Where(c => c.IsFavourite == true).Select(c => c.Id).ToList();
+                List<int> favouriteIds = ComicCollection.FavouritesComicsList.Where(c => c.IsFavourite == true).Select(c => c.Id).ToList();
 
                 // Ids 3 and 17 are stored as "3,17", the same format the startup parser splits.
-                Preferences.Set(FavesKey, String.Join(FavesSeparator.ToString(),test));
+                Preferences.Set(FavesKey, String.Join(FavesSeparator.ToString(),favouriteIds));
 
                 await RefreshFavouritesAndBlockInput();
             }
@@ -252,7 +250,7 @@ We no longer advertise in the app or intend to make any money from the use of th
                 httpRequest.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8";
 
                 // execute the request
-                HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+                WebResponse httpResponse = httpRequest.GetResponse();
 
                 g.Stream = httpResponse.GetResponseStream();
             }
@@ -364,7 +362,7 @@ We no longer advertise in the app or intend to make any money from the use of th
                 }
                 else if (key.StartsWith("NUM", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    return Preferences.Get(key, (int)0);
+                    return Preferences.Get(key, 0);
                 }
                 else
                 {
@@ -428,7 +426,7 @@ We no longer advertise in the app or intend to make any money from the use of th
             var globalColours = new GlobalTheme();
             switch (appTheme)
             {
-                case OSAppTheme.Dark: // Add your App's Dark Theme efinition.
+                case OSAppTheme.Dark: // Add your App's Dark Theme definition.
                     Current.Resources.MergedDictionaries.Add(globalColours);
                     Current.Resources.MergedDictionaries.Add(new DarkTheme());
                     break;

@@ -89,7 +89,7 @@ namespace App1.ViewModels
         /// </summary>
         public void SearchAndSortComics()
         {
-            IEnumerable<Grouping<string, GenericComic>> noGroupingComics = new List<Grouping<string, GenericComic>>();
+            IEnumerable<Grouping<string, GenericComic>> groupedComics = new List<Grouping<string, GenericComic>>();
             IEnumerable<GenericComic> SearchedComics = new List<GenericComic>();
 
             if (string.IsNullOrEmpty(SearchString))
@@ -109,37 +109,37 @@ namespace App1.ViewModels
             {
                 try
                 {
-                    switch (SortSegment)
+                    switch ((SortOrder)SortSegment)
                     {
-                        case 0:
+                        case SortOrder.Name:
                             // GroupBy keeps keys in order of first appearance and keeps element
                             // order within each group. So groups follow name order, and each group
                             // is sorted by name.
-                            noGroupingComics = from comic in SearchedComics.OrderBy(comic => comic.Name)
-                                               group comic by comic.SortName into comicGroup
-                                               select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
+                            groupedComics = from comic in SearchedComics.OrderBy(comic => comic.Name)
+                                            group comic by comic.SortName into comicGroup
+                                            select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
                             break;
-                        case 1:
-                            noGroupingComics = from comic in SearchedComics.OrderBy(comic => comic.Name)
-                                               group comic by comic.SortCategory into comicGroup
-                                               select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
+                        case SortOrder.Genre:
+                            groupedComics = from comic in SearchedComics.OrderBy(comic => comic.Name)
+                                            group comic by comic.SortCategory into comicGroup
+                                            select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
                             // Category keys do not follow name order, so the groups themselves are
                             // re-sorted by key.
-                            noGroupingComics = noGroupingComics.OrderBy(c => c.Key);
+                            groupedComics = groupedComics.OrderBy(c => c.Key);
                             break;
-                        case 2:
+                        case SortOrder.Year:
                             // Groups follow YearStarted order. OrderBy is stable, so comics within
                             // a year keep their library order.
-                            noGroupingComics = from comic in SearchedComics.OrderBy(comic => comic.YearStarted)
-                                               group comic by comic.SortYear into comicGroup
-                                               select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
+                            groupedComics = from comic in SearchedComics.OrderBy(comic => comic.YearStarted)
+                                            group comic by comic.SortYear into comicGroup
+                                            select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
                             break;
-                        case 3:
+                        case SortOrder.New:
                             // Descending on a bool puts newly added comics (true) first, so their
                             // group leads the list.
-                            noGroupingComics = from comic in SearchedComics.OrderByDescending(comic => comic.IsNewlyAdded)
-                                               group comic by comic.SortNew into comicGroup
-                                               select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
+                            groupedComics = from comic in SearchedComics.OrderByDescending(comic => comic.IsNewlyAdded)
+                                            group comic by comic.SortNew into comicGroup
+                                            select new Grouping<string, GenericComic>(comicGroup.Key, comicGroup);
 
                             break;
                     }
@@ -150,7 +150,7 @@ namespace App1.ViewModels
             }
             // Assigning a new collection raises one ComicsGrouped change instead of one change per
             // item.
-            ComicsGrouped = new ObservableCollection<Grouping<string, GenericComic>>(noGroupingComics);
+            ComicsGrouped = new ObservableCollection<Grouping<string, GenericComic>>(groupedComics);
         }
 
         public Command FaveComicCommand

@@ -38,11 +38,11 @@ namespace App1.ViewModels
 
         }
 
-        public Command AddItemCommand
+        public Command FaveComicCommand
         {
             get
             {
-                return new Command(async () => AddItem_Clicked());
+                return new Command(async () => FaveComic_Clicked());
             }
         }
 
@@ -92,11 +92,10 @@ namespace App1.ViewModels
             {
                 return new Command(async () =>
                 {
-                    var dialog = UserDialogs.Instance;
                     // The alt text is fetched on every tap. The comic name is used as the alert
                     // title.
                     string altText = await Comic.GetAltText();
-                    await dialog.AlertAsync(altText, Comic.Name);
+                    await UserDialogs.Instance.AlertAsync(altText, Comic.Name);
                 });
             }
         }
@@ -166,14 +165,14 @@ namespace App1.ViewModels
         /// </summary>
         public async Task GotoEpisode()
         {
-            var episode = new PromptConfig()
+            var prompt = new PromptConfig()
             {
                 InputType = InputType.Default,
                 Text = Comic.ObjectToString(Comic.CurrentValue),
                 Title = "Enter episode to go to"
             };
 
-            var result = await UserDialogs.Instance.PromptAsync(episode);
+            var result = await UserDialogs.Instance.PromptAsync(prompt);
             if (result.Ok)
             {
                 var objEpisode = Comic.StringToObject(result.Value);
@@ -190,7 +189,7 @@ namespace App1.ViewModels
         /// ToggleFavourites returns true when the comic was added and false when it was removed.
         /// The toast text depends on that.
         /// </summary>
-        async void AddItem_Clicked()
+        async void FaveComic_Clicked()
         {
             if (await App.ToggleFavourites(Comic))
             {

@@ -55,7 +55,7 @@ namespace App1.Views
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     // Check if it's a valid comic page:
-                    var html = (string)await WebView.EvaluateJavaScriptAsync(
+                    var html = await WebView.EvaluateJavaScriptAsync(
                                                 "document.documentElement.innerHTML");
 
                     if (!String.IsNullOrWhiteSpace(html))
