@@ -61,6 +61,19 @@ namespace App1.Tests
             return screen.WaitForScreen(from);
         }
 
+        /// <summary>
+        /// Types a command that refreshes the favourites and returns what was printed up to the
+        /// screen after the refresh has ended: the refresh starts after a short delay, which a busy
+        /// machine can stretch past the moment the screen settles.
+        /// </summary>
+        public string Refresh(string command)
+        {
+            string printed = Do(command);
+            for (int second = 0; second < 10 && !printed.Contains("[loading hidden]"); second++)
+                printed += Do("wait 1");
+            return printed;
+        }
+
         public void Dispose()
         {
             commands.CompleteAdding();
@@ -126,13 +139,13 @@ namespace App1.Tests
         public void Pull_to_refresh_recomputes_every_status()
         {
             app.LatestPage(3);
-            string allRead = app.Do("pull 4");
+            string allRead = app.Refresh("pull 4");
             app.LatestPage(4);
-            string unread = app.Do("pull 4");
+            string unread = app.Refresh("pull 4");
 
             Assert.Contains("[loading] Updating Stuff!", allRead);
-            Assert.Contains("(5) Dead Winter {Black} | ", allRead);
-            Assert.Contains("(5) Dead Winter {DarkGreen} | ", unread);
+            Assert.Contains("(5) Dead Winter {Black} | ", allRead.Substring(allRead.IndexOf("[loading hidden]")));
+            Assert.Contains("(5) Dead Winter {DarkGreen} | ", unread.Substring(unread.IndexOf("[loading hidden]")));
         }
 
         [Fact]
@@ -141,7 +154,7 @@ namespace App1.Tests
             App.LastRefreshTime = DateTime.Now.AddHours(-3);
             string soon = app.Do("resume");
             App.LastRefreshTime = DateTime.Now.AddHours(-5);
-            string later = app.Do("resume");
+            string later = app.Refresh("resume");
 
             Assert.DoesNotContain("[loading]", soon);
             Assert.Contains("[loading] Updating Stuff!", later);
@@ -152,10 +165,10 @@ namespace App1.Tests
         public void Notification_details_count_unread_favourites_and_whether_the_count_rose()
         {
             app.LatestPage(3);
-            app.Do("pull 4");
+            app.Refresh("pull 4");
             var allRead = App.CalculateNotificationDetails();
             app.LatestPage(4);
-            app.Do("pull 4");
+            app.Refresh("pull 4");
             var rose = App.CalculateNotificationDetails();
             var same = App.CalculateNotificationDetails();
 
